@@ -28,8 +28,8 @@ namespace MagatsubaraiFont
                 AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
                 {
                     string name = new System.Reflection.AssemblyName(e.Name).Name + ".dll";
-                    string clp = Path.Combine(managed, name);
-                    return File.Exists(clp) ? System.Reflection.Assembly.LoadFrom(clp) : null;
+                    string dependencyDll = Path.Combine(managed, name);
+                    return File.Exists(dependencyDll) ? System.Reflection.Assembly.LoadFrom(dependencyDll) : null;
                 };
                 var asm = System.Reflection.Assembly.LoadFrom(coreDll);
                 var loaderType = asm.GetType("XUnity.AutoTranslator.Plugin.Core.PluginLoader");
